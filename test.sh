@@ -3,7 +3,7 @@
 set -euo pipefail
 cd "$(dirname "$0")"
 dotnet build InsertLabel.sln -nologo -v q
-export MONO_IOMAP=all PATH="$PWD/stubs:$PATH"
+export MONO_IOMAP=all PATH="$PWD/stubs:$PATH" XDG_CONFIG_HOME="$(mktemp -d)"
 set +e
 xvfb-run -a mono "${NUGET_PACKAGES:-$HOME/.nuget/packages}/xunit.runner.console/2.9.3/tools/net48/xunit.console.exe" \
     bin/InsertLabel.Tests.dll -noshadow "$@" | tee /tmp/insertlabel-tests.log

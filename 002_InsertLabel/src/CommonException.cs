@@ -18,7 +18,7 @@ namespace InsertLabel
         /// </summary>
         public CommonException(
             string message,
-            object[] info)
+            params object[] info)
             : base(message)
         {
             this.info = info;

@@ -241,7 +241,7 @@ namespace InsertLabel
             //プロセス数付きロガーの設定
             log.FileSuffix = "Log";
             log.Path = CommonValue.Instance.ErrorLogDir;    //アプリケーションフォルダ配下にログを吐く
-            log.Mode = LogManager.Logging.DEBUG;
+            log.Mode = LogManager.LogMgr.LEVEL_DEBUG;
 
             CommonValue.Instance.ErrorLogger = log;
 

@@ -727,10 +727,10 @@ namespace InsertLabel
                 for (int c = left; c < left + cols; c++)
                 {
                     string value = ClipboardUtilities.GetStringCellValue(dgvLabel[c, r]);
-                    // 改行を含むセルは引用符で囲む
+                    // 改行を含むセルは引用符で囲み、セル内の改行はLFにする（行の区切りはCRLF）
                     if (value.Contains("\n"))
                     {
-                        value = "\"" + value.Replace("\"", "\"\"") + "\"";
+                        value = "\"" + value.Replace("\r\n", "\n").Replace("\"", "\"\"") + "\"";
                     }
                     text.Append(value);
                     text.Append(c < left + cols - 1 ? "\t" : "\r\n");

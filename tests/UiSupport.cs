@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Runtime.ExceptionServices;
 using System.Threading;
@@ -65,7 +66,7 @@ namespace InsertLabel.Tests
 
         private void Tick(object sender, EventArgs e)
         {
-            foreach (Form f in new List<Form>(Application.OpenForms.Count > 0 ? AllForms() : new Form[0]))
+            foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (answered.Contains(f) || !f.Visible) continue;
                 if (f.GetType().Name == "MessageBoxForm")
@@ -81,11 +82,6 @@ namespace InsertLabel.Tests
                     Get<Button>(f, "btnCancel").PerformClick();
                 }
             }
-        }
-
-        private static IEnumerable<Form> AllForms()
-        {
-            foreach (Form f in Application.OpenForms) yield return f;
         }
 
         /// <summary>見本を開いたメイン画面</summary>

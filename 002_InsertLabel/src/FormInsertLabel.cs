@@ -680,7 +680,7 @@ namespace InsertLabel
         #region コピー・貼り付け
 
         /// <summary>
-        /// 選択セルを左上から順に並べ、ひとつの矩形ならその範囲を返す
+        /// 選択セルを左上から順に並べ、ひとつの矩形ならその範囲を返す。矩形でなければメッセージを出してfalse
         /// </summary>
         private bool GetSelectedBlock(out int top, out int left, out int rows, out int cols)
         {
@@ -700,14 +700,16 @@ namespace InsertLabel
             DataGridViewCell last = cells[cells.Count - 1];
             rows = last.RowIndex - top + 1;
             cols = last.ColumnIndex - left + 1;
-            for (int i = 0; i < cells.Count; i++)
+            bool isBlock = cols > 0 && cells.Count == rows * cols;
+            for (int i = 0; isBlock && i < cells.Count; i++)
             {
-                if (cols <= 0 || cells[i].RowIndex != top + i / cols || cells[i].ColumnIndex != left + i % cols)
-                {
-                    return false;
-                }
+                isBlock = cells[i].RowIndex == top + i / cols && cells[i].ColumnIndex == left + i % cols;
             }
-            return cells.Count == rows * cols;
+            if (!isBlock)
+            {
+                CommonMessage.ShowMessage(this, CommonMessage.MsgMultiSelectErr);
+            }
+            return isBlock;
         }
 
         private void menuCopy_Click(object sender, EventArgs e)
@@ -715,10 +717,6 @@ namespace InsertLabel
             int top, left, rows, cols;
             if (!GetSelectedBlock(out top, out left, out rows, out cols))
             {
-                if (dgvLabel.SelectedCells.Count > 0)
-                {
-                    CommonMessage.ShowMessage(this, CommonMessage.MsgMultiSelectErr);
-                }
                 return;
             }
             StringBuilder text = new StringBuilder();
@@ -749,10 +747,6 @@ namespace InsertLabel
             }
             if (!GetSelectedBlock(out top, out left, out rows, out cols))
             {
-                if (dgvLabel.SelectedCells.Count > 0)
-                {
-                    CommonMessage.ShowMessage(this, CommonMessage.MsgMultiSelectErr);
-                }
                 return;
             }
             int width = 0;

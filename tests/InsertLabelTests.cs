@@ -68,6 +68,18 @@ namespace InsertLabel.Tests
         }
 
         [Fact]
+        public void OneLabelManagerInsertsOnlyEachFilesOwnLabels()
+        {
+            LabelManager manager = new LabelManager();
+            string msg = "";
+            string first = TestSupport.CopySample("sample.xdw"), second = TestSupport.CopySample("sample.xdw");
+            Assert.Equal(0, manager.InsertLabel(first, new LabelArgs(), new ArrayList { new LabelTextValue(1, "a") }, ref msg, NewWorker()));
+            Assert.Equal(0, manager.InsertLabel(second, new LabelArgs(), new ArrayList { new LabelTextValue(3, "b") }, ref msg, NewWorker()));
+            Assert.Equal(new[] { 3 }, Read(second).Select(l => l.Page));
+            Assert.Equal("0", (string)XDocument.Load(second).Root.Elements("page").ElementAt(2).Element("annotation").Attribute("y"));
+        }
+
+        [Fact]
         public void TopPositionSizeAndColoursReachTheLabel()
         {
             string doc = TestSupport.CopySample("sample.xdw");

@@ -49,11 +49,15 @@ namespace InsertLabel.Tests
             log.WriteDebug("debug");
             log.WriteWarn("warn");
             log.Close();
+            // 閉じた後に書いても、それまでのログは残る
+            log.WriteError("again");
+            log.Close();
 
             string text = ReadAll(Path.Combine(log.Path, "logfile.txt"));
             Assert.DoesNotContain("info", text);
             Assert.DoesNotContain("debug", text);
             Assert.Contains("WARN   warn", text);
+            Assert.Contains("ERROR  again", text);
         }
 
         [Fact]

@@ -101,18 +101,20 @@ namespace InsertLabel {
                 // The name is worked out again on each try, because the last try may have left a
                 // file or another process may have taken the name.
                 targetfile = FixTargetFileName(targetFile);
+                bool copied = false;
                 
 				try
 				{
 					File.Copy(orgFile,targetfile);
+					copied = true;
 					DeleteFile(orgFile, true);
 					sucess = true;
 				}
 				catch(Exception e)
 				{
-                    // A partial copy is removed, so the retry doesn't pick a new suffix to step
-                    // around it.
-                    if (File.Exists(targetfile))
+                    // The copy this try made is removed, so the retry doesn't pick a new suffix to
+                    // step around it. A file that another process made under the name is left alone.
+                    if (copied && File.Exists(targetfile))
                     {
                         DeleteFile(targetfile, false);
                     }

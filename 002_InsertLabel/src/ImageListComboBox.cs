@@ -51,6 +51,7 @@ namespace InsertLabel
             if (e.Index >= 0) {
                 // Items that are not strings give null text, which DrawString renders as nothing.
                 string text = this.Items[e.Index] as string;
+                SolidBrush brush = new SolidBrush(e.ForeColor);
 
                 try {
                     // With no images, text is drawn at the left edge instead of after a picture.
@@ -58,12 +59,14 @@ namespace InsertLabel
                         images.Draw(e.Graphics, bounds.Left, bounds.Top, e.Index);
                         // If there are fewer images than items, the index lookup throws and the
                         // catch draws plain text instead.
-                        e.Graphics.DrawString(text, e.Font, new SolidBrush(e.ForeColor), bounds.Left + images.Images[e.Index].Width, bounds.Top);
+                        e.Graphics.DrawString(text, e.Font, brush, bounds.Left + images.Images[e.Index].Width, bounds.Top);
                     } else {
-                        e.Graphics.DrawString(text, e.Font, new SolidBrush(e.ForeColor), bounds.Left, bounds.Top);
+                        e.Graphics.DrawString(text, e.Font, brush, bounds.Left, bounds.Top);
                     }
                 } catch (System.Exception) {
-                    e.Graphics.DrawString(text, e.Font, new SolidBrush(e.ForeColor), bounds.Left, bounds.Top);
+                    e.Graphics.DrawString(text, e.Font, brush, bounds.Left, bounds.Top);
+                } finally {
+                    brush.Dispose();
                 }
             }
             // Called after custom drawing so DrawItem handlers still run.

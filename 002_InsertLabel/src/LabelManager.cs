@@ -15,7 +15,7 @@ namespace InsertLabel
     public class LabelManager
     {
         /// <summary>
-        /// Accumulates across InsertLabel calls, because nothing here clears it.
+        /// The labels of the current InsertLabel call; each call starts it afresh.
         /// </summary>
         private ArrayList m_LabelList;
         private ArrayList LabelList
@@ -150,6 +150,7 @@ namespace InsertLabel
 
              // Labelオブジェクトを生成
             LabelTextValue val;
+            LabelList.Clear();
             // Each textlist entry must be a LabelTextValue, or the cast throws.
             for (int i = 0; i < textlist.Count; i++)
             {

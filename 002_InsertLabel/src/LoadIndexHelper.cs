@@ -44,9 +44,8 @@ namespace InsertLabel
             {
                 LabelManager labelManager = new LabelManager();
                 string message = string.Empty;
-                // The tabs are read from targetFile itself, not from the working copy; the copy is
-                // made and then deleted in the finally block.
-                ArrayList labelList = labelManager.ReadLabelText(targetFile, ref message);
+                // The tabs are read from the working copy, which is deleted in the finally block.
+                ArrayList labelList = labelManager.ReadLabelText(destFile, ref message);
                 if (labelList == null)
                 {
                     errLog.WriteError("挿入済ラベルのテキスト抽出に失敗しました。[" + message + "]");

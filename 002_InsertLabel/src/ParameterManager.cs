@@ -53,8 +53,8 @@ namespace InsertLabel
 			char[]	cSepara = new char[] { '%' };
 			string[] strValues;
 			string sTemp;
-			System.IO.FileStream FileSt;
-			System.IO.StreamReader Sr;
+			System.IO.FileStream FileSt = null;
+			System.IO.StreamReader Sr = null;
 			string strLine;
 
 			try
@@ -96,6 +96,12 @@ namespace InsertLabel
 			{
 				// Values set from lines read before the failure stay in place.
 				return false;
+			}
+			finally
+			{
+				// The file is released on failure as well.
+				if (Sr != null) Sr.Close();
+				if (FileSt != null) FileSt.Close();
 			}
 		}
 

@@ -84,16 +84,13 @@ namespace InsertLabel
                 string currentString = ClipboardUtilities.GetStringCellValue(targetView.CurrentCell);
 
                 //もし検索中のものがあれば置換して終了
-                if (currentString.IndexOf(searchKey) >= 0)
+                if (currentString.IndexOf(searchKey, StringComparison.Ordinal) >= 0)
                 {
                     //置換をおこなう                
                     ReplaceCellValue(targetView, searchKey, replaceKey, iColumn, iRow,
                                      currentString);
                     //文字列切り替えのためにサイズ調整
                     targetView.AutoResizeRow(iRow, DataGridViewAutoSizeRowMode.AllCells);
-                    // The IndexOf check above uses culture-sensitive comparison, while
-                    // ReplaceCellValue uses ordinal string.Replace. A cell can therefore match
-                    // here and still come back unchanged.
                     targetView.AutoResizeColumn(iColumn, DataGridViewAutoSizeColumnMode.AllCells);
                 }
                 else
@@ -324,7 +321,7 @@ namespace InsertLabel
 
                     //見つかったら
                     if (target.IndexOf(searchKey,
-                        StringComparison.CurrentCulture) >= 0)
+                        StringComparison.Ordinal) >= 0)
                     {
                         // A read-only match is skipped, and the loop keeps scanning the same row.
                         if (!includeReadOnly && targetView[c_tmp, si].ReadOnly)

@@ -167,6 +167,7 @@ namespace LogManager
         /// <summary>
         /// 特殊なLogManageのインスタンスを返す
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static LogMgr InsID(string sId)
         {
             // 始めて使われる際は、インスタンスを作成する
@@ -178,7 +179,7 @@ namespace LogManager
             {
                 // Each ID maps to one instance for the life of the process, so settings made
                 // through one InsID call are seen by every later caller using the same ID. Lookup
-                // and creation are outside any lock.
+                // and creation run one thread at a time.
                 _MyInstanceTbl.Add(sId, new LogMgr());
             }
             return (LogMgr)_MyInstanceTbl[sId];
@@ -265,8 +266,8 @@ namespace LogManager
                 // The creation time tells a file written earlier in the same period, which is
                 // appended to, from one left over from an earlier day or month with the same name.
                 // For example, a DD file "logfile_05.txt" from last month is overwritten. In user
-                // mode bIsAppend stays false, so an existing user file is overwritten on every
-                // first open.
+                // mode an existing user file is overwritten on the first open, and appended to
+                // when it is opened again after Close or a failed write.
                 System.DateTime dt = System.IO.File.GetCreationTime(sLogfileName);
                 // 月別モードの場合
                 if (_nMode == FILEMODE_MM)
@@ -285,6 +286,11 @@ namespace LogManager
                     {
                         bIsAppend = true;
                     }
+                }
+                // ユーザー指定ファイルを開き直す場合は追記する
+                else if (_beforeTime != System.DateTime.MinValue)
+                {
+                    bIsAppend = true;
                 }
 
                 // Appendで開かない場合は作成日を変更しておく
@@ -415,7 +421,8 @@ namespace LogManager
                 catch
                 {
                     // A write failure closes the stream and drops the message. The next Write
-                    // reopens the file and appends to it if it was created in the same period.
+                    // reopens the file and appends to it if it was created in the same period, or
+                    // in user mode.
                     Close();
                 }
             }
@@ -425,13 +432,16 @@ namespace LogManager
         /// </summary>
         public void Close()
         {
-            // This runs without taking the lock, so a Close that races with a Write from another
-            // thread is not serialised with it. A later Write reopens the file on its own.
-            if (_wFileSw != null)
+            // This takes the same lock as Write, so it never closes the stream under a Write on
+            // another thread. A later Write reopens the file on its own.
+            lock (this._oLockObj)
             {
-                _wFileSw.Close();
-                _wFileSw.Dispose();
-                _wFileSw = null;
+                if (_wFileSw != null)
+                {
+                    _wFileSw.Close();
+                    _wFileSw.Dispose();
+                    _wFileSw = null;
+                }
             }
         }
     }

@@ -43,7 +43,7 @@ namespace InsertLabel
                         // cells copied with line breaks.
                         rows[i] = rows[i].Replace("\n", "\r\n");
 
-                        string[] cols = rows[i].Split(Convert.ToChar("\t"));
+                        string[] cols = rows[i].Split('\t');
                         for (int j = 0; j < cols.Length; j++)
                         {
                             // Only cells that contain a line break have their surrounding quotes

@@ -206,11 +206,8 @@ namespace InsertLabel
         /// </summary>
         public static DialogResult ShowMessage(Form parent, string message, MessageBoxButtons button)
         {
-            // DialogResult.None is only a starting value; the Show call always overwrites it
-            // before the return.
-            DialogResult dr = DialogResult.None;
             parent.TopMost = true;
-            dr = MessageBox.Show(message, "", button, MessageBoxIcon.Information);
+            DialogResult dr = MessageBox.Show(message, "", button, MessageBoxIcon.Information);
             parent.TopMost = false;
             return dr;
         }
@@ -228,7 +225,7 @@ namespace InsertLabel
                 // any other exception gets a generic prefix with its own message in brackets.
                 if (ex is CommonException)
                 {
-                    ret = (ex as CommonException).Message;
+                    ret = ex.Message;
                 }
                 else
                 {

@@ -46,8 +46,7 @@ namespace InsertLabel
         protected override void OnDrawItem(DrawItemEventArgs e) {
             e.DrawBackground();
             e.DrawFocusRectangle();
-            Rectangle bounds = new Rectangle();
-            bounds = e.Bounds;
+            Rectangle bounds = e.Bounds;
             if (e.Index >= 0) {
                 // Items that are not strings give null text, which DrawString renders as nothing.
                 string text = this.Items[e.Index] as string;

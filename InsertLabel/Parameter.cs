@@ -238,8 +238,7 @@ namespace InsertLabel
                 {
                     return null;
                 }
-                string ret = prm.GetParameter(pre);
-                return ret;
+                return prm.GetParameter(pre);
             }
         }
 

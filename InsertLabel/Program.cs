@@ -200,8 +200,6 @@ namespace InsertLabel
         {
             // The order matters. Folders must exist before logging, because the log path is
             // ErrorLogDir, and ArgSetting writes to this logger.
-            LogManager.LogMgr log = CommonValue.Instance.ErrorLogger;
-
             //パラメータファイルロード
             //メインiniファイル
             string filePath = CommonValue.Instance.ConfFileName;

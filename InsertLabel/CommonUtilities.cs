@@ -42,7 +42,7 @@ namespace InsertLabel {
 				{
 					if (!sucess && cnt == retrycount)
 					{
-						throw new CommonException("ファイルの作成に失敗しました(リトライオーバー)。 ["+e.Message+"]\n file["+path+"]",e);
+						throw new CommonException(CommonMessage.MsgFileCreateRetryErr+" ["+e.Message+"]\n file["+path+"]",e);
 					}
 					cnt ++ ;
 					System.Threading.Thread.Sleep(msec);
@@ -76,7 +76,7 @@ namespace InsertLabel {
 				{
 					if (!sucess && cnt == retrycount)
 					{
-						throw new CommonException("作業用ファイルのコピーに失敗しました。 ["+e.Message+"]\n from["+source+"] to["+temp+"]",e);
+						throw new CommonException(CommonMessage.MsgFileTmpCopyErr+" ["+e.Message+"]\n from["+source+"] to["+temp+"]",e);
 					}
 					cnt ++;
 					System.Threading.Thread.Sleep(msec);
@@ -120,7 +120,7 @@ namespace InsertLabel {
                     }
 					if (!sucess && cnt == retrycount)
 					{
-                        throw new CommonException("ファイルの移動に失敗しました。 [" + e.Message + "]\n 移動元[" + orgFile + "] 移動先[" + targetfile + "]", e);
+                        throw new CommonException(CommonMessage.MsgFileMoveErr + " [" + e.Message + "]\n 移動元[" + orgFile + "] 移動先[" + targetfile + "]", e);
 					}
 					cnt ++;
 					System.Threading.Thread.Sleep(msec);
@@ -239,9 +239,9 @@ namespace InsertLabel {
 
             string trimed = string.Empty;
             // 　長すぎる場合は切る
-            if (target.Length > 180)
+            if (target.Length > CommonValue.MaxInputLength)
             {
-                trimed = target.Substring(0, 180);
+                trimed = target.Substring(0, CommonValue.MaxInputLength);
             }
             else
             {

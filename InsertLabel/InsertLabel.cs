@@ -14,11 +14,11 @@ namespace InsertLabel
     public class LabelText
     {
         // テキストアノテーションの種類
-        private const int AnnotationKindText = 32785;
+        private const int AnnotationKindText = Xdwapi.XDW_ANNOTATION_TYPE.XDWANN_TEXT;
         // 属性の型(数値)
-        private const int AttributeTypeInt = 0;
+        private const int AttributeTypeInt = (int)Xdwapi.XDW_VARIANT_TYPE.XDWVAR_TYPE_LONG;
         // 属性の型(文字列)
-        private const int AttributeTypeString = 1;
+        private const int AttributeTypeString = (int)Xdwapi.XDW_VARIANT_TYPE.XDWVAR_TYPE_STR;
 
         /// <summary>
         /// Position of the text annotation relative to the parent annotation, given to

@@ -63,11 +63,11 @@ namespace InsertLabel
         {
             // 対象ファイルの存在チェック
             if (!File.Exists(filename))
-                throw new CommonException("用紙サイズチェックを行う対象ファイルがありません。file[" + filename + "]", null);
+                throw new CommonException(CommonMessage.MsgPaperSizeNotFoundErr + "file[" + filename + "]", null);
 
             // DW文書の存在チェック
             if (!CommonUtilities.IsDWFile(filename))
-                throw new CommonException("用紙サイズチェックを行う対象ファイルがDW文書ではありません。file[" + filename + "]", null);
+                throw new CommonException(CommonMessage.MsgPaperSizeNotDWErr + "file[" + filename + "]", null);
 
             string destFile = string.Empty;
 
@@ -78,7 +78,7 @@ namespace InsertLabel
             }
             catch (Exception err)
             {
-                throw new CommonException("作業用ファイルのコピーに失敗しました。file[" + filename + "]", new object[] { err });
+                throw new CommonException(CommonMessage.MsgFileTmpCopyErr + "file[" + filename + "]", new object[] { err });
             }
 
             try
@@ -88,7 +88,7 @@ namespace InsertLabel
                 int size = labelManager.PaperSizeCheck(destFile, ref message);
                 if (size < 0)
                 {
-                    throw new CommonException("対象ドキュメントの用紙サイズチェック処理に失敗しました。[" + message + "]", null);
+                    throw new CommonException(CommonMessage.MsgPaperSizeChkErr + "[" + message + "]", null);
                 }
 
                 return size;
@@ -125,7 +125,7 @@ namespace InsertLabel
             }
             catch (Exception err)
             {
-                throw new CommonException("作業用ファイルのコピーに失敗しました。file[" + OriginalDWFile + "]", new object[] { err });
+                throw new CommonException(CommonMessage.MsgFileTmpCopyErr + "file[" + OriginalDWFile + "]", new object[] { err });
             }
 
             //CSVファイルからページとテキストのペアを作成
@@ -177,7 +177,7 @@ namespace InsertLabel
             catch (Exception err)
             {
                 CommonUtilities.DeleteFile(destFile, false);
-                throw new CommonException("ラベルの貼り付けに失敗しました。(データファイル読み込み)", new object[] { err });
+                throw new CommonException(CommonMessage.MsgInsertLabelLoadErr, new object[] { err });
             }
             finally
             {
@@ -219,7 +219,7 @@ namespace InsertLabel
 
                 if (ret != 0)
                 {
-                    throw new CommonException("ラベルの貼り付けに失敗しました。[" + message + "]", null);
+                    throw new CommonException(CommonMessage.MsgInsertLabelOtherErr + "[" + message + "]", null);
                 }
             }
             catch (Exception err)
@@ -229,7 +229,7 @@ namespace InsertLabel
                 // wrapped. throw err resets the stack trace.
                 if (err is CommonException)
                     throw err;
-                throw new CommonException("ラベルの貼り付けに失敗しました。(挿入処理)", new object[] { err });
+                throw new CommonException(CommonMessage.MsgInsertLabelInsErr, new object[] { err });
             }
 
             //指定したフォルダに成果物を移動する
@@ -248,7 +248,7 @@ namespace InsertLabel
             catch (Exception err)
             {
                 CommonUtilities.DeleteFile(destFile, false);
-                throw new CommonException("ラベルの貼り付けに失敗しました。(挿入後ファイル移動)", new object[] { err });
+                throw new CommonException(CommonMessage.MsgInsertLabelMoveErr, new object[] { err });
             }
         }
 

@@ -255,14 +255,14 @@ namespace InsertLabel
 
             // Later failures leave the rectangle already added, with only the earlier attributes
             // applied.
-            nResult = Xdwapi.XDW_SetAnnotationAttribute(documentHandle, hFrameAnnH, "%BorderWidth", 0, 2);
+            nResult = Xdwapi.XDW_SetAnnotationAttribute(documentHandle, hFrameAnnH, "%BorderWidth", (int)Xdwapi.XDW_VARIANT_TYPE.XDWVAR_TYPE_LONG, 2);
             if (nResult < 0)
             {
                 msg = "枠線の太さの設定に失敗しました。 ERRCODE=" + nResult.ToString("X6");
                 return nResult;
             }
 
-            nResult = Xdwapi.XDW_SetAnnotationAttribute(documentHandle, hFrameAnnH, "%BorderColor", 0, this.Color);
+            nResult = Xdwapi.XDW_SetAnnotationAttribute(documentHandle, hFrameAnnH, "%BorderColor", (int)Xdwapi.XDW_VARIANT_TYPE.XDWVAR_TYPE_LONG, this.Color);
             if (nResult < 0)
             {
                 msg = "枠線の色の設定に失敗しました。 ERRCODE=" + nResult.ToString("X6");
@@ -271,7 +271,7 @@ namespace InsertLabel
 
             // Fill style 0 leaves the inside unfilled so the label text stays visible through the
             // frame.
-            nResult = Xdwapi.XDW_SetAnnotationAttribute(documentHandle, hFrameAnnH, "%FillStyle", 0, 0);
+            nResult = Xdwapi.XDW_SetAnnotationAttribute(documentHandle, hFrameAnnH, "%FillStyle", (int)Xdwapi.XDW_VARIANT_TYPE.XDWVAR_TYPE_LONG, 0);
             if (nResult < 0)
             {
                 msg = "枠線の塗りつぶし設定に失敗しました。 ERRCODE=" + nResult.ToString("X6");

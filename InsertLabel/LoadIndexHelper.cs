@@ -37,7 +37,7 @@ namespace InsertLabel
             }
             catch (Exception err)
             {
-                throw new CommonException("作業用ファイルのコピーに失敗しました。file[" + targetFile + "]", new object[] { err });
+                throw new CommonException(CommonMessage.MsgFileTmpCopyErr + "file[" + targetFile + "]", new object[] { err });
             }
 
             try
@@ -87,7 +87,7 @@ namespace InsertLabel
             }
             catch (Exception err)
             {
-                throw new CommonException("作業用ファイルのコピーに失敗しました。file[" + targetFile + "]", new object[] { err });
+                throw new CommonException(CommonMessage.MsgFileTmpCopyErr + "file[" + targetFile + "]", new object[] { err });
             }
 
             try
@@ -102,7 +102,7 @@ namespace InsertLabel
 
                 if (ret != 0)
                 {
-                    throw new CommonException("バインダー索引の取り込みに失敗しました。[" + message + "]", null);
+                    throw new CommonException(CommonMessage.MsgLoadBinderIndexErr + "[" + message + "]", null);
                 }
                 else
                 {

@@ -35,7 +35,7 @@ namespace InsertLabel
                 // the finally block below.
                 if (mutex.WaitOne(0, false) == false)
                 {
-                    throw new CommonException("二重起動はできません。", null);
+                    throw new CommonException(CommonMessage.MsgDuplexErr, null);
                 }
 
                 try
@@ -104,7 +104,7 @@ namespace InsertLabel
 
             if (ret != 0)
             {
-                throw new CommonException("本製品のご利用にはDocuWorks Viewer 7以降が必要です。", null);
+                throw new CommonException(CommonMessage.MsgNeedDwErr, null);
             }
 
             // Split always returns at least one element, so the else branch below is never taken.
@@ -114,12 +114,12 @@ namespace InsertLabel
                 int majorVersion = int.Parse(versions[0]);
                 if (majorVersion < 7)
                 {
-                    throw new CommonException("本製品のご利用にはDocuWorks Viewer 7以降が必要です。", null);
+                    throw new CommonException(CommonMessage.MsgNeedDwErr, null);
                 }
             }
             else
             {
-                throw new CommonException("本製品のご利用にはDocuWorks Viewer 7以降が必要です。", null);
+                throw new CommonException(CommonMessage.MsgNeedDwErr, null);
             }
 
         }
@@ -138,14 +138,14 @@ namespace InsertLabel
 
             if (productRegkey == null)
             {
-                throw new CommonException("本製品のご利用にはDocuWorks Viewer Light 7以降が必要です。", null);
+                throw new CommonException(CommonMessage.MsgNeedDwLErr, null);
             }
             else
             {
                 string instDir = (string)productRegkey.GetValue("PATH");
                 if (String.IsNullOrEmpty(instDir))
                 {
-                    throw new CommonException("本製品のご利用にはDocuWorks Viewer Light 7以降が必要です。", null);
+                    throw new CommonException(CommonMessage.MsgNeedDwLErr, null);
                 }
             }
         }
@@ -215,7 +215,7 @@ namespace InsertLabel
                 else
                 {
                     //ファイルが存在するのにロードできないのはエラー終了
-                    throw new CommonException("パラメータのロードに失敗しました。file[" + filePath + "]", null);
+                    throw new CommonException(CommonMessage.MsgParamLoadErr + "file[" + filePath + "]", null);
                 }
             }
 
@@ -266,7 +266,7 @@ namespace InsertLabel
             }
             catch (Exception e)
             {
-                throw new CommonException("アプリケーションフォルダの作成に失敗しました。folder[" + CommonValue.Instance.AppDir + "] error[" + e.ToString() + "]", e);
+                throw new CommonException(CommonMessage.MsgCreateAppFolderErr + "folder[" + CommonValue.Instance.AppDir + "] error[" + e.ToString() + "]", e);
             }
 
             //一時フォルダ
@@ -287,7 +287,7 @@ namespace InsertLabel
             }
             catch (Exception e)
             {
-                throw new CommonException("一時フォルダの作成に失敗しました。folder[" + CommonValue.Instance.TmpDir + "] error[" + e.ToString() + "]", e);
+                throw new CommonException(CommonMessage.MsgCreateTmpFolderErr + "folder[" + CommonValue.Instance.TmpDir + "] error[" + e.ToString() + "]", e);
             }
 
             //エラーログフォルダ
@@ -302,7 +302,7 @@ namespace InsertLabel
             }
             catch (Exception e)
             {
-                throw new CommonException("エラーログフォルダの作成に失敗しました。folder[" + CommonValue.Instance.ErrorLogDir + "] error[" + e.ToString() + "]", e);
+                throw new CommonException(CommonMessage.MsgCreateLogFolderErr + "folder[" + CommonValue.Instance.ErrorLogDir + "] error[" + e.ToString() + "]", e);
             }
 
 
@@ -324,7 +324,7 @@ namespace InsertLabel
             {
                 // Exactly one argument is required. Main reads args[0] only after this check
                 // passes.
-                throw new CommonException("引数が不正です。ラベル貼り付け対象のDocuWorkファイルを指定してください。", null);
+                throw new CommonException(CommonMessage.MsgArgErr, null);
             }
 
             //引数１
@@ -337,13 +337,13 @@ namespace InsertLabel
             arg1 = arg1.TrimEnd(new char[] { '\\' });
             if (!File.Exists(arg1))
             {
-                throw new CommonException("指定されたファイルは存在しません。\n存在するDocuWorks文書(xdw)またはバインダ(xbd)を指定してください。", null);
+                throw new CommonException(CommonMessage.MsgArgFileNotFoundErr, null);
             }
 
             //DWファイル形式チェック
             if (!CommonUtilities.IsDWFile(arg1))
             {
-                throw new CommonException("指定されたファイルはDocuWorksファイルではありません。\nDocuWorks文書(xdw)またはバインダ(xbd)を指定してください。", null);
+                throw new CommonException(CommonMessage.MsgArgFileNotDwErr, null);
             }
 
 

@@ -21,7 +21,7 @@ namespace InsertLabel
             //検索対象キーが空白orDataGridView内のセルが０の場合は、検索対象文字列なしでエラー
             if (string.IsNullOrEmpty(searchKey) ||  targetView.RowCount == 0)
             {
-                throw new CommonException("一致するデータが見つかりません。", null);
+                throw new CommonException(CommonMessage.MsgDataNotFound, null);
             }
 
             // The RowCount check below is always true here, because the guard above already throws
@@ -41,7 +41,7 @@ namespace InsertLabel
                 //検索対象が見つからない場合は検索対象文字列なしでエラー
                 if (!ret)
                 {
-                    throw new CommonException("一致するデータが見つかりません。", null);
+                    throw new CommonException(CommonMessage.MsgDataNotFound, null);
                 }
                 else
                 {
@@ -65,7 +65,7 @@ namespace InsertLabel
             //検索対象キーが空白orDataGridView内のセルが０の場合は、検索対象文字列なしでエラー
             if (string.IsNullOrEmpty(searchKey) || targetView.RowCount == 0)
             {
-                throw new CommonException("一致するデータが見つかりません。", null);
+                throw new CommonException(CommonMessage.MsgDataNotFound, null);
             }
 
             // Replace works on the current cell when it already holds the key. Otherwise it first
@@ -102,7 +102,7 @@ namespace InsertLabel
                     {
                         // Only writable cells are found here (includeReadOnly is false), so
                         // ReplaceCellValue below will not hit its read-only exception.
-                        throw new CommonException("一致するデータが見つかりません。", null);
+                        throw new CommonException(CommonMessage.MsgDataNotFound, null);
                     }
 
                     //置換を実施
@@ -125,7 +125,7 @@ namespace InsertLabel
                 {
                     // If the last match was just replaced and nothing remains, this throws even
                     // though a replacement already succeeded.
-                    throw new CommonException("一致するデータが見つかりません。", null);
+                    throw new CommonException(CommonMessage.MsgDataNotFound, null);
                 }
                 else
                 {
@@ -153,7 +153,7 @@ namespace InsertLabel
             //検索対象キーが空白orDataGridView内のセルが０の場合は、検索対象文字列なしでエラー
             if (string.IsNullOrEmpty(searchKey) || targetView.RowCount == 0)
             {
-                throw new CommonException("一致するデータが見つかりません。", null);
+                throw new CommonException(CommonMessage.MsgDataNotFound, null);
             }
 
             //DataGridView内にデータがある場合は次コマの検索を実施
@@ -220,7 +220,7 @@ namespace InsertLabel
                 if (iReplaceCnt == 0)
                 {
                     //検索対象が見つからない場合は検索対象文字列なしでエラー
-                    throw new CommonException("一致するデータが見つかりません。", null);
+                    throw new CommonException(CommonMessage.MsgDataNotFound, null);
                 }
                 else
                 {
@@ -378,7 +378,7 @@ namespace InsertLabel
             //置換確認
             if (targetView[targetcol, targetrow].ReadOnly)
             {
-                throw new CommonException("読み取り専用のため変更できません。", null);
+                throw new CommonException(CommonMessage.MsgReadOnlyErr, null);
             }
 
             //置換する

@@ -463,14 +463,14 @@ namespace InsertLabel
                         if (ObjType == "FUSEN_TEXT1")
                         {
                             // 付せんの場合、テキストを取得し、編集用パラメータに格納する
-                            Object objValud = new Object();
-                            retc = Xdwapi.XDW_GetAnnotationAttribute(annInfo.Handle, "%Text", ref objValud);
+                            Object objValue = new Object();
+                            retc = Xdwapi.XDW_GetAnnotationAttribute(annInfo.Handle, "%Text", ref objValue);
                             if (retc != 0)
                             {
                                 msg = "ラベル内のテキストの取得に失敗しました。 ERRCODE=" + retc.ToString("X6");
                                 return retc;
                             }
-                            value = (String)objValud;
+                            value = (String)objValue;
                             mark = true;
                             break;   // ラベルは１つあればＯＫ
                         }

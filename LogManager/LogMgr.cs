@@ -53,11 +53,11 @@ namespace LogManager
         /// <summary>
         /// 生成されるLogファイル名の頭
         /// </summary>
-        private string _bFileSuffix = "logfile";
+        private string _sFileSuffix = "logfile";
         /// <summary>
         /// 生成されるLogファイル名の拡張子
         /// </summary>
-        private string _bFileExt = "txt";
+        private string _sFileExt = "txt";
 
         private bool _bOpenExceptionThrow;
         private System.Text.StringBuilder _Strb;
@@ -132,8 +132,8 @@ namespace LogManager
         /// </summary>
         public string FileSuffix
         {
-            get { return this._bFileSuffix; }
-            set { this._bFileSuffix = value; }
+            get { return this._sFileSuffix; }
+            set { this._sFileSuffix = value; }
         }
 
         /// <summary>
@@ -142,8 +142,8 @@ namespace LogManager
         /// </summary>
         public string FileExt
         {
-            get { return _bFileExt; }
-            set { _bFileExt = value; }
+            get { return _sFileExt; }
+            set { _sFileExt = value; }
         }
 
         /// <summary>
@@ -247,11 +247,11 @@ namespace LogManager
             string[] sFileMode ={ "dd", "MM", "MMdd", "yyyyMMdd" };
             if (_nMode != FILEMODE_USER)
             {
-                sLogfileName += string.Format("{0}_{1}.{2}", _bFileSuffix, TimeNow.ToString(sFileMode[_nMode]), _bFileExt);
+                sLogfileName += string.Format("{0}_{1}.{2}", _sFileSuffix, TimeNow.ToString(sFileMode[_nMode]), _sFileExt);
             }
             else
             {
-                sLogfileName += string.Format("{0}.{1}", _bFileSuffix, _bFileExt);
+                sLogfileName += string.Format("{0}.{1}", _sFileSuffix, _sFileExt);
             }
 
             // ディレクトリが存在しないなら作成する

@@ -56,7 +56,7 @@ namespace xlscsvConverter
 			this.ShowInTaskbar = false;
 			this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
 			this.Text = "Frm_Main";
-			this.Load += new System.EventHandler(this.Form1_Load);
+			this.Load += new System.EventHandler(this.Frm_Main_Load);
 			this.ResumeLayout(false);
 
 		}

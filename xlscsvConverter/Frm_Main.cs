@@ -20,7 +20,7 @@ namespace xlscsvConverter
 			_saArgs = saArgs;
 		}
 
-		private void Form1_Load(object sender, EventArgs e)
+		private void Frm_Main_Load(object sender, EventArgs e)
 		{
 			this.tim_Message.Start();
 			bw_Exec.RunWorkerAsync(_saArgs);//ワーカースレッドの起動
